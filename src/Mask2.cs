@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to MaskBase, so it changes no layer.
+/// </summary>
+public class Mask2: MaskBase
+{
+
+}
