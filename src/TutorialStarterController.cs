@@ -85,7 +85,7 @@ public class TutorialStarterController : MonoBehaviour
     void HandleSwipe()
     {
         // Touch (mobile)
-        if (Touchscreen.current != null && Touchscreen.current.primaryTouch.press.isPressed)
+        if (Touchscreen.current != null && (Touchscreen.current.primaryTouch.press.isPressed || Touchscreen.current.primaryTouch.press.wasReleasedThisFrame))
         {
             var t = Touchscreen.current.primaryTouch;
 

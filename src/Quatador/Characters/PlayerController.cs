@@ -25,6 +25,11 @@ namespace Quatador.Characters
         private void OnEnable()
         {
             _characterController = GetComponent<CharacterController>();
+            InputManager.BindMove(OnMove);
+        }
+        private void OnDisable()
+        {
+            InputManager.RemoveMove(OnMove);
         }
         private void Start()
         {
@@ -32,16 +37,12 @@ namespace Quatador.Characters
         }
         private void Update()
         {
-
+            MovePlayer();
         }
         public void OnMove(InputAction.CallbackContext context)
         {
             movePlayer = context.ReadValue<Vector2>();
         }
-        /// <summary>
-        /// Nothing in this class calls MovePlayer, so the character only moves once it is called
-        /// each frame.
-        /// </summary>
         private void MovePlayer()
         {
             //Input + Gravity
