@@ -111,6 +111,7 @@ namespace UnityEngine
             if (destroyed) return;
             foreach (Transform child in transform.children.ToArray()) child.gameObject.DestroyNow();
             foreach (Behaviour b in components.OfType<Behaviour>()) b.Deactivate();
+            Engine.coroutines.RemoveAll(c => c.owner.gameObject == this);
             destroyed = true;
             foreach (Component c in components) c.destroyed = true;
             transform.parent = null;
@@ -122,7 +123,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public bool TryGetComponent<T>(out T component) => gameObject.TryGetComponent(out component);

@@ -189,7 +189,6 @@ namespace UnityEngine.InputSystem.Controls
         public bool isPressed => value.x >= 0.5f;
         public bool wasPressedThisFrame => isPressed && previous.x < 0.5f;
         public bool wasReleasedThisFrame => !isPressed && previous.x >= 0.5f;
-        public float ReadValue() => value.x;
     }
 
     public class Vector2Control : InputControl

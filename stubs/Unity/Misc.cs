@@ -258,8 +258,6 @@ namespace UnityEngine.Pool
             this.maxSize = maxSize;
         }
 
-        public int CountInactive => inactive.Count;
-
         public T Get()
         {
             T element = inactive.Count > 0 ? inactive.Pop() : create();

@@ -31,8 +31,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public float distance { get; internal set; }
-        public Vector3 point { get; internal set; }
     }
 
     public class Collider : Behaviour { }
@@ -67,7 +65,7 @@ namespace UnityEngine
                 }
                 if (near > far) continue;
                 best = near;
-                hitInfo = new RaycastHit { collider = box, distance = near, point = ray.origin + ray.direction * near };
+                hitInfo = new RaycastHit { collider = box };
             }
             return hitInfo.collider != null;
         }
