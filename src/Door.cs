@@ -26,8 +26,8 @@ public class Door : MonoBehaviour
     //metodo per verificare se la combinazione e' corretta, se si verra' invocato il metodo per sbloccare la porta, altrimenti ResetButton() che fa premere in reverse tutti i bottoni che devono quindi tornare su
     public void CheckCombination()
     {
-        //verifica se l'indice premuto è uguale a quello nella combinazione corretta
-        if (!correctCombination.Contains(currentIndex))
+        //verifica se l'indice premuto è uguale a quello nella stessa posizione della combinazione corretta
+        if (correctCombination[currentPressedButton.Count - 1] != currentIndex)
         {
             // A wrong index releases every pressed button and empties the list, restarting the
             // attempt.

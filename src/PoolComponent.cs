@@ -24,10 +24,13 @@ public class PoolComponent : MonoBehaviour
     private Transform folder;
 
     /// <summary>
-    /// A new folder and a new pool are created on every enable.
+    /// A new folder and a new pool are created on every enable; the previous folder goes with every
+    /// projectile in it, and their pending releases with it.
     /// </summary>
     void OnEnable()
     {
+        StopAllCoroutines();
+        if (folder != null) Destroy(folder.gameObject);
         // inizializzazione del folder
         folder = new GameObject("Object Pools").transform;
         // The projectiles become children of this object, so they follow its transform.

@@ -54,7 +54,8 @@ public class RotationObject : MonoBehaviour, Interactable
 
     public void ResetRotation()
     {
-        // Starting another reset overwrites the handle, leaving the earlier coroutine running.
+        // A reset still running is stopped before the next starts, so only one turns the object.
+        if (_resetCoroutine != null) StopCoroutine(_resetCoroutine);
         _resetCoroutine = StartCoroutine(ResetRotationCourotine());
     }
 

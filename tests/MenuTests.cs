@@ -12,6 +12,7 @@ public class MenuTests : Play
     public void OptionsSetTheMixersAndAreLoadedAgain()
     {
         PlayerPrefs.DeleteAll();
+        Screen.fullScreen = false;
         Commands.Start(0);
         Assert.Equal(1, Get<Slider>("Music").value);
         bool fullScreen = Screen.fullScreen;
@@ -24,6 +25,9 @@ public class MenuTests : Play
         Assert.NotEqual(fullScreen, Screen.fullScreen);
         Assert.NotEqual(vSync, QualitySettings.vSyncCount);
         Run("click Play", "wait 0.1", "click Back", "wait 0.1");
+        ((AudioMixer)Scenes.Assets[0]).GetFloat("MusicVolume", out music);
+        Assert.Equal(-6.02, music, 2);
+        Assert.True(Screen.fullScreen);
         Assert.Equal(0.5f, Get<Slider>("Music").value);
         Assert.Equal(0.1f, Get<Slider>("Effects").value);
         Assert.True(Get<Toggle>("Fullscreen").isOn);

@@ -18,7 +18,12 @@ public class PlayerTests : Play
     [Fact]
     public void PitchStaysWithinTheClamp()
     {
-        StartGame();
+        Commands.Start(1);
+        Obj("CinemachineCamera").transform.rotation = Quaternion.Euler(-5, 0, 0);
+        Run("wait 0.1");
+        Tap("<Keyboard>/escape");
+        Run("wait 1");
+        Assert.Equal(355, Camera.main.transform.rotation.eulerAngles.x, 1);
         Turn(30, 0, -100);
         Assert.InRange(Camera.main.transform.rotation.eulerAngles.x, 79f, 80.01f);
     }
@@ -34,6 +39,9 @@ public class PlayerTests : Play
         Assert.Equal(0, stopped.z, 2);
         Run("wait 1");
         Assert.Equal(stopped.x, Obj("Player").transform.position.x);
+        Obj("Player").transform.position = new Vector3(0, 2, 0);
+        Run("wait 0.1");
+        Assert.InRange(Obj("Player").transform.position.y, 1.9f, 2f);
     }
 
     [Fact]
@@ -54,6 +62,8 @@ public class PlayerTests : Play
     public void InteractUsesTheCentreUntilInteractingThenThePointer()
     {
         StartGame();
+        Get<Quatador.Characters.PlayerInteract>("Player").enabled = false;
+        Get<Quatador.Characters.PlayerInteract>("Player").enabled = true;
         Run("move <Mouse>/position " + Keys[0]);
         Tap("<Keyboard>/e");
         Assert.False(Get<BottoneTastiera>("Key1").IsPressed);

@@ -53,9 +53,16 @@ public class PuzzleTests : Play
         Assert.Equal("Release", LastTrigger("DoorButton1"));
         Assert.Equal("Release", LastTrigger("DoorButton3"));
         Assert.Empty(Get<Animator>("Door").triggers);
-        Turn(1, -100);
+        Turn(2, -100);
+        Tap("<Keyboard>/e");
+        Tap("<Keyboard>/e");
+        Assert.Empty(Get<Animator>("Door").triggers);
+        Turn(1);
         Tap("<Keyboard>/e");
         Turn(1, -100);
+        Tap("<Keyboard>/e");
+        Assert.Empty(Get<Animator>("Door").triggers);
+        Turn(1);
         Tap("<Keyboard>/e");
         Assert.Equal("Open", LastTrigger("Door"));
     }

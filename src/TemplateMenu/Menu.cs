@@ -116,6 +116,7 @@ namespace TemplateMenu
                     sliderMusic.SetValueWithoutNotify(volumeMusic);
                 }
             }
+            audioMixerMusic.SetFloat(MUSICVOLUME_KEY, Mathf.Log10(volumeMusic) * 20);
 
             if (PlayerPrefs.HasKey(EFFECTSVOLUME_KEY))
             {
@@ -135,11 +136,13 @@ namespace TemplateMenu
                     sliderEffects.SetValueWithoutNotify(volumeEffects);
                 }
             }
+            audioMixerEffects.SetFloat(EFFECTSVOLUME_KEY, Mathf.Log10(volumeEffects) * 20);
 
             if (PlayerPrefs.HasKey(FULLSCREEN_KEY))
             {
-                // Only a stored 1 counts as on; a missing key means off.
-                fullscreen.isOn = PlayerPrefs.GetInt(FULLSCREEN_KEY) == 1;
+                // Only a stored 1 counts as on; a missing key means off. The screen mode is set
+                // after the toggle's handler has flipped it, so it matches the saved choice.
+                Screen.fullScreen = fullscreen.isOn = PlayerPrefs.GetInt(FULLSCREEN_KEY) == 1;
             }
             else
             {

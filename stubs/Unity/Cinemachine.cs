@@ -1,5 +1,6 @@
 // A stand-in for Cinemachine 3: a virtual camera that follows its target, runs its extensions'
-// pipeline stages each frame and puts the result on itself and on the main camera. Not the package.
+// pipeline stages each frame from its own rotation and puts the result on itself and on the main
+// camera. Not the package.
 namespace Unity.Cinemachine
 {
     using UnityEngine;
@@ -23,6 +24,7 @@ namespace Unity.Cinemachine
         private void LateUpdate()
         {
             CameraState state = State;
+            state.RawOrientation = transform.rotation;
             state.RawPosition = Follow ? Follow.position : transform.position;
             foreach (CinemachineCore.Stage stage in new[] { CinemachineCore.Stage.Body, CinemachineCore.Stage.Aim, CinemachineCore.Stage.Noise, CinemachineCore.Stage.Finalize })
                 foreach (CinemachineExtension extension in GetComponents<CinemachineExtension>())

@@ -191,6 +191,7 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(Coroutine routine) => Engine.coroutines.Remove(routine);
+        public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == this);
     }
 
     public sealed class Coroutine
@@ -239,9 +240,10 @@ namespace UnityEngine
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
             Time.frameCount++;
-            InputSystem.InputSystem.Update();
+            // Start runs before the frame's input, as the engine's startup step comes first.
             foreach (Behaviour b in Live())
                 if (!b.started && b.isActiveAndEnabled) { b.started = true; b.Call("Start"); }
+            InputSystem.InputSystem.Update();
             foreach (Behaviour b in Live()) if (b.started && b.isActiveAndEnabled) b.Call("Update");
             foreach (Coroutine c in coroutines.ToArray())
             {

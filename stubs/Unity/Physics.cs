@@ -71,12 +71,15 @@ namespace UnityEngine
         }
     }
 
-    // Moves its object; a floor at y = 0 stops it.
+    // Moves its object; a floor at y = 0 stops it and grounds it.
     public class CharacterController : Collider
     {
+        public bool isGrounded { get; private set; }
+
         public void Move(Vector3 motion)
         {
             Vector3 p = transform.position + motion;
+            isGrounded = p.y <= 0;
             transform.position = new Vector3(p.x, Mathf.Max(0, p.y), p.z);
         }
     }

@@ -90,7 +90,9 @@ namespace Quatador.Characters
         {
             rotation = vcam.RawOrientation.eulerAngles;
             currentRot = rotation.Value;
-            pitch = rotation.Value.x;
+            // Euler angles run from 0 to 360, so a view tilted up (e.g. 355) is taken as -5 before
+            // it is clamped and smoothed.
+            pitch = currentRot.x = Mathf.DeltaAngle(0f, rotation.Value.x);
             yaw = rotation.Value.y;
         }
 

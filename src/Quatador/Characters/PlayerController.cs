@@ -83,7 +83,8 @@ namespace Quatador.Characters
         private float Gravity()
         {
             // The subtraction also stores the result, so fall speed builds up frame after frame
-            // and is never reset here.
+            // while falling; standing on the ground starts it again from zero.
+            if (_characterController.isGrounded) _verticalVelocity = 0f;
             return _verticalVelocity -= _gravity * _player.Stats.FallGravityMultiplier * Time.deltaTime;
         }
     }

@@ -20,8 +20,10 @@ namespace Quatador.Characters
             m_player = Player.Instance;
             m_gameManager = GameManager.Instance;
             m_cam = Camera.main;
-
-            // Start binds and OnDisable unbinds, so re-enabling the component does not bind again.
+        }
+        private void OnEnable()
+        {
+            // OnEnable binds and OnDisable unbinds, so re-enabling the component binds again.
             InputManager.BindStartInteraction(PressInteract);
             InputManager.BindHoldInteraction(HoldInteract);
             InputManager.BindCancelInteraction(CancelInteract);
