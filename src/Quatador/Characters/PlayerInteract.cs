@@ -40,40 +40,40 @@ namespace Quatador.Characters
             HoldUpdate();
         }
 
-        public void PressInteract(InputAction.CallbackContext _obj)
+        public void PressInteract(InputAction.CallbackContext _context)
         {
             // The bound callback can fire in several phases, and only the start phase triggers a
             // use.
-            if (!_obj.started)
+            if (!_context.started)
                 return;
 
-            Interactable _get = PerformInteraction();
-            if (_get == null)
+            Interactable _interactable = PerformInteraction();
+            if (_interactable == null)
                 return;
 
-            m_currentObj = _get;
-            Interact(_get);
+            m_currentObj = _interactable;
+            Interact(_interactable);
         }
-        private void Interact(Interactable _obj)
+        private void Interact(Interactable _interactable)
         {
-            if(_obj == null) 
+            if(_interactable == null) 
                 return;
-            _obj.Interact();
+            _interactable.Interact();
         }
-        public void HoldInteract(InputAction.CallbackContext _obj)
+        public void HoldInteract(InputAction.CallbackContext _context)
         {
             // A hold only counts when a press already picked an object; otherwise it is ignored.
-            if (!_obj.performed)
+            if (!_context.performed)
                 return;
 
             if (m_currentObj == null)
                 return;
 
-            activeHold = _obj.performed;
+            activeHold = _context.performed;
         }
-        public void CancelInteract(InputAction.CallbackContext _obj)
+        public void CancelInteract(InputAction.CallbackContext _context)
         {
-            if (!_obj.canceled)
+            if (!_context.canceled)
                 return;
 
             if (m_currentObj == null)
@@ -116,9 +116,9 @@ namespace Quatador.Characters
             // Only colliders within DistaceInteract on InteractMask are hit, and the first hit
             // must carry an Interactable or nothing is returned.
             if (Physics.Raycast(_ray, out RaycastHit _hit, m_player.Stats.DistaceInteract, m_player.Stats.InteractMask))
-                if (_hit.collider.TryGetComponent(out Interactable _get))
+                if (_hit.collider.TryGetComponent(out Interactable _interactable))
                 {
-                    return _get;
+                    return _interactable;
                 }
             return null;
         }
@@ -128,9 +128,9 @@ namespace Quatador.Characters
             // away from the screen centre.
             Ray _ray = m_cam.ScreenPointToRay(InputManager.Mouse);
             if (Physics.Raycast(_ray, out RaycastHit _hit, m_player.Stats.DistaceInteract, m_player.Stats.InteractMaskPuzzle))
-                if (_hit.collider.TryGetComponent(out Interactable _get))
+                if (_hit.collider.TryGetComponent(out Interactable _interactable))
                 {
-                    return _get;
+                    return _interactable;
                 }
             return null;
         }
@@ -142,12 +142,12 @@ namespace Quatador.Characters
 
             // The object is picked again every frame, so sweeping the view while holding moves the
             // hold to whatever is under the ray; a miss only skips that frame.
-            Interactable _get = PerformInteraction();
-            if (_get == null)
+            Interactable _interactable = PerformInteraction();
+            if (_interactable == null)
                 return;
 
-            m_currentObj = _get;
-            _get.UpdateInteract();
+            m_currentObj = _interactable;
+            _interactable.UpdateInteract();
         }
     }
 }
