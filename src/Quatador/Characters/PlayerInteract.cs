@@ -94,19 +94,11 @@ namespace Quatador.Characters
         {
             if(m_gameManager.IsInteracted == true)
             {
-                Interactable _inter = PerformInteractionFreeMouse();
-                if (_inter == null)
-                    return null;
-
-                return _inter;
+                return PerformInteractionFreeMouse();
             }
             if (m_gameManager.IsInteracted == false)
             {
-                Interactable _inter = PerformInteractionCameraLock();
-                if (_inter == null)
-                    return null;
-
-                return _inter;
+                return PerformInteractionCameraLock();
             }
             return null;
         }
