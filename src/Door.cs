@@ -18,9 +18,9 @@ public class Door : MonoBehaviour
     public List<GameObject> CurrentPressedButton { get { return currentPressedButton; } }
 
     //inseriamo il bottone premuto nella lista per poi verificare se la combinazione inserita corrisponde a quella interna della porta
-    public void AddButton(GameObject index)
+    public void AddButton(GameObject button)
     {
-        currentPressedButton.Add(index);
+        currentPressedButton.Add(button);
     }
 
     //metodo per verificare se la combinazione e' corretta, se si verra' invocato il metodo per sbloccare la porta, altrimenti ResetButton() che fa premere in reverse tutti i bottoni che devono quindi tornare su

@@ -16,9 +16,9 @@ public class Tastiera: MonoBehaviour
     private ObjectPuzzle currentObject;
     public int CurrentIndex { get => currentIndex; set => currentIndex = value; }
     public ObjectPuzzle CurrentObject { get => currentObject; set => currentObject = value; }
-    public void SetCurrentObject(ObjectPuzzle go)
+    public void SetCurrentObject(ObjectPuzzle objectPuzzle)
     {
-        currentObject = go;
+        currentObject = objectPuzzle;
     }
     /// <summary>
     /// Replaces the stored combination with a copy of the given array, so later edits to the array
@@ -29,9 +29,9 @@ public class Tastiera: MonoBehaviour
         correctCombination.Clear();
         correctCombination = numbers.ToList();
     }
-    public void AddButton(GameObject index)
+    public void AddButton(GameObject button)
     {
-        currentPressedButton.Add(index);
+        currentPressedButton.Add(button);
     }
     /// <summary>
     /// Checks only membership, not order: any pressed digit that appears in the combination counts,

@@ -86,9 +86,9 @@ namespace Quatador.Characters
             }
         }
 
-        private void DefaulCameraRotation(CameraState vcam)
+        private void DefaulCameraRotation(CameraState state)
         {
-            rotation = vcam.RawOrientation.eulerAngles;
+            rotation = state.RawOrientation.eulerAngles;
             currentRot = rotation.Value;
             // Euler angles run from 0 to 360, so a view tilted up (e.g. 355) is taken as -5 before
             // it is clamped and smoothed.
