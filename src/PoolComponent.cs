@@ -80,7 +80,7 @@ public class PoolComponent : MonoBehaviour
         // assegnazione posizione e rotazione dell'oggetto
         @object.transform.SetPositionAndRotation(muzzleTip.position, muzzle.rotation);
         // impostiamo il folder come padre dell'obiect creato
-        @object.transform.parent = folder.transform;
+        @object.transform.parent = folder;
         
         // dopo tot secondi l'obiettivo sarà rilasciato nella object pool per poi essere riutilizzato
         StartCoroutine(DestroyPooledObject(@object));
@@ -111,7 +111,7 @@ public class PoolComponent : MonoBehaviour
     {
         // Runs when the pool discards an object, e.g. a release with the pool already holding
         // maxSize.
-        Destroy(@object.gameObject);
+        Destroy(@object);
     }
 
     // rilasciatore automatico dei prefab dopo tot secondi

@@ -36,7 +36,6 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         public Transform transform { get; }
-        public GameObject gameObject => this;
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
         public bool activeSelf { get; private set; } = true;
